@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IndexJewels : MonoBehaviour {
+	public int indexType;
+	public int indexPos;
+}

@@ -54,6 +54,7 @@ public class UIPVP : MonoBehaviour {
 		DataController.ItemDropsInGamePlay.Clear();
 		DataController.JewelDropsInGamePlay.Clear();
 		InstaceBackground();
+		Invoke("InstanceItemDrop",5f);
 	}
 	void  InstaceBackground(){
        //create background

@@ -273,43 +273,35 @@ public static class Screens {
 		return ui;
 	}
 
-	static T Result<T>(GameObject panel, int type) where T : Component {
+	static object Field(object script, string name) { return script.GetType().GetField(name)?.GetValue(script); }
+
+	// The match, with the win or lose panel (name: "Win" or "Lose") and its rank boards; UIPVP.Win or Lose shows it.
+	static T Result<T>(string name, int type) where T : Component {
+		UIPVP ui = Match();
+		GameObject panel = (GameObject)Field(ui, "system" + name);
 		T result = (T)Wire(panel.AddComponent(typeof(T)));
 		typeof(T).GetField("type").SetValue(result, type);
 		new GameObject("Skeleton").AddComponent<SkeletonAnimation>().transform.parent = panel.transform;
-		GameObject all = (GameObject)typeof(T).GetField("RankALL").GetValue(result);
+		GameObject all = (GameObject)Field(result, "RankALL");
 		all.SetActive(false);
-		Of(typeof(T).GetField("systemButton").GetValue(result)).SetActive(false);
+		Of(Field(result, "systemButton")).SetActive(false);
 		foreach (string side in new[] { "Enemy", "Player" }) {
-			GameObject rank = (GameObject)typeof(T).GetField("Rank" + side).GetValue(result);
-			foreach (string field in new[] { "textMeshRank", "textMeshLevel", "textMeshname", "flag" }) {
-				object part = typeof(T).GetField(field + side)?.GetValue(result);
-				if (part != null) Of(part).transform.parent = rank.transform;
-			}
+			GameObject rank = (GameObject)Field(result, "Rank" + side);
+			foreach (string part in new[] { "textMeshRank", "textMeshLevel", "textMeshname", "flag" })
+				if (Field(result, part + side) != null) Of(Field(result, part + side)).transform.parent = rank.transform;
 			rank.transform.parent = all.transform;
 			rank.transform.localPosition = new Vector3(0, side == "Enemy" ? 0.7f : -0.7f, 0);
-			Flag((GameObject)typeof(T).GetField("flag" + side).GetValue(result));
+			Flag((GameObject)Field(result, "flag" + side));
 		}
+		Frames(5);
+		ui.gameObject.SendMessage(name);
+		Frames();
 		return result;
 	}
 
-	public static LosePVP Lose(int type) {
-		UIPVP ui = Match();
-		LosePVP lose = Result<LosePVP>(ui.systemLose, type);
-		Frames(5);
-		ui.Lose();
-		Frames();
-		return lose;
-	}
+	public static LosePVP Lose(int type) { return Result<LosePVP>("Lose", type); }
 
-	public static WinPVP Win(int type) {
-		UIPVP ui = Match();
-		WinPVP win = Result<WinPVP>(ui.systemWin, type);
-		Frames(5);
-		ui.Win();
-		Frames();
-		return win;
-	}
+	public static WinPVP Win(int type) { return Result<WinPVP>("Win", type); }
 
 	public static UIPVP Uipvp() {
 		UIPVP ui = Match();

@@ -25,7 +25,7 @@ public static class Screens {
 	public static Dictionary<string, Action> all = new Dictionary<string, Action> {
 		["coin"] = () => Coin(), ["jewels"] = () => Jewels(), ["history"] = () => History(), ["info"] = () => Info(),
 		["itemdrop"] = () => Itemdrop(), ["lose"] = () => { Lose(0); Print(); Lose(1); }, ["pick"] = () => Pick(),
-		["reward"] = () => Reward(), ["top"] = () => Top(), ["uipvp"] = () => Uipvp(), ["weapon"] = () => Weapon(),
+		["reward"] = () => { RewardPVP r = Reward(); Print(); Receive(r); Print(); Receive(r); }, ["top"] = () => Top(), ["uipvp"] = () => Uipvp(), ["weapon"] = () => Weapon(),
 		["win"] = () => { Win(0); Print(); Win(1); }
 	};
 
@@ -262,7 +262,7 @@ public static class Screens {
 		Print();
 		Touch(item, player.gameObject);
 		Console.WriteLine("  PlayerPVP takes weapon " + player.idEquip[0] + ", colour " + player.colorEquip[0]);
-		return copy;
+		return item;
 	}
 
 	public static UIPVP Match() {
@@ -326,12 +326,12 @@ public static class Screens {
 		RewardPVP reward = Add<RewardPVP>("RewardPVP");
 		reward.btnRecevie.SetActive(false);
 		Frames(5);
-		for (int i = 0; i < 2; i++) {
-			Print();
-			reward.gameObject.SendMessage("OnclickbtnReceive");
-			Frames(5);
-		}
 		return reward;
+	}
+
+	public static void Receive(RewardPVP reward) {
+		reward.gameObject.SendMessage("OnclickbtnReceive");
+		Frames(5);
 	}
 
 	public static TopPVP Top() {

@@ -25,8 +25,8 @@ public static class Screens {
 	public static Dictionary<string, Action> all = new Dictionary<string, Action> {
 		["coin"] = () => Coin(), ["jewels"] = () => Jewels(), ["history"] = () => History(), ["info"] = () => Info(),
 		["itemdrop"] = () => Itemdrop(), ["lose"] = () => { Lose(0); Print(); Lose(1); }, ["pick"] = () => Pick(),
-		["reward"] = () => { RewardPVP r = Reward(); Print(); Receive(r); Print(); Receive(r); }, ["top"] = () => Top(), ["uipvp"] = () => Uipvp(), ["weapon"] = () => Weapon(),
-		["win"] = () => { Win(0); Print(); Win(1); }
+		["reward"] = () => { RewardPVP r = Reward(); Print(); Receive(r); Print(); Receive(r); }, ["top"] = () => Top(),
+		["uipvp"] = () => Uipvp(), ["weapon"] = () => Weapon(), ["win"] = () => { Win(0); Print(); Win(1); }
 	};
 
 	// The game server's stand-in, the player's state as the rest of the game leaves it, and the assets.
@@ -73,7 +73,7 @@ public static class Screens {
 			if (g.GetComponent<TextMesh>() != null) line += " \"" + g.GetComponent<TextMesh>().text + "\"";
 			if (g.GetComponent<tk2dSprite>() != null) line += " sprite " + g.GetComponent<tk2dSprite>().spriteName;
 			Color? c = g.GetComponent<tk2dSprite>()?.color ?? g.GetComponent<tk2dTextMesh>()?.color;
-			if (c != null && c.Value.b != 1) line += " colour (" + c.Value.r + ", " + c.Value.g + ", " + c.Value.b + ")";
+			if (c != null && !c.Equals(new Color(1, 1, 1, 1))) line += " colour (" + c.Value.r + ", " + c.Value.g + ", " + c.Value.b + ")";
 			Console.WriteLine(line);
 		}
 	}

@@ -1,7 +1,6 @@
 // Stand-in for Photon (PUN), a working replacement for one client in an offline room: this client is the master client.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace Photon {
@@ -13,7 +12,7 @@ namespace Photon {
 public class PhotonView : MonoBehaviour {
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters) {
 		if (target == PhotonTargets.Others) return;
-		foreach (MonoBehaviour b in gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, methodName, parameters, typeof(PunRPC));
+		gameObject.Send(methodName, parameters, typeof(PunRPC));
 	}
 }
 

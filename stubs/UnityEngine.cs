@@ -41,7 +41,11 @@ namespace UnityEngine {
 			return c;
 		}
 		public void SendMessage(string methodName, object value = null) {
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, methodName, value == null ? new object[0] : new[] { value });
+			Send(methodName, value == null ? new object[0] : new[] { value });
+		}
+		// Calls the method on each MonoBehaviour of the object (with the attribute, when one is given).
+		internal void Send(string methodName, object[] args, Type attribute = null) {
+			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, methodName, args, attribute);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.scene.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 	}
@@ -222,7 +226,8 @@ namespace UnityEngine {
 			foreach (var i in invokes.Where(i => i.time <= Time.time).ToList()) { invokes.Remove(i); Call(i.owner, i.method); }
 			foreach (var r in routines.ToList()) if (!r.routine.MoveNext()) routines.Remove(r);
 			DG.Tweening.Tween.Step(Time.deltaTime);
-			foreach (GameObject g in destroyed.OfType<GameObject>().ToList()) {
+			if (destroyed.Count == 0) return;
+			foreach (GameObject g in destroyed.OfType<GameObject>()) {
 				g.transform.parent = null;
 				ToAsset(g);
 			}
@@ -243,14 +248,13 @@ namespace UnityEngine {
 			return g;
 		}
 
-		internal static bool Call(object target, string method, object[] args = null, Type attribute = null) {
+		internal static void Call(object target, string method, object[] args = null, Type attribute = null) {
 			args = args ?? new object[0];
 			for (Type t = target.GetType(); t != null; t = t.BaseType) {
 				MethodInfo m = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
 					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length && (attribute == null || x.IsDefined(attribute)));
-				if (m != null) { m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null); return true; }
+				if (m != null) { m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null); return; }
 			}
-			return false;
 		}
 
 		// A GameObject is cloned with its children and components; references into the cloned hierarchy point at the clones.

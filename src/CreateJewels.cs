@@ -27,7 +27,9 @@ public class CreateJewels : MonoBehaviour {
 		RaycastHit2D ray =  Physics2D.Raycast(transform.position, Vector2.zero, 100);
 		if (ray.collider != null) {
 			pos = ray.collider.gameObject;       
-         }
+         }else{
+			pos = null;
+		}
 	}
 	public void create_Jewels(){
 		

@@ -13,6 +13,7 @@ public class ItemDropPVP : Photon.MonoBehaviour, IPunObservable
     public int typesItemDrop;
     public int numberColor;
     public int randomWeapon;
+    private bool landed;
 
     public void StartItem(int _typesItemDrop, int _numberColor, int _randomWeapon) {
         //Change Weapon or Item
@@ -67,7 +68,8 @@ public class ItemDropPVP : Photon.MonoBehaviour, IPunObservable
 
         nameItemDrop.color = GameManager.colorLight[numberColor];
         spriteLight.color = GameManager.colorLight[numberColor];
-        GetComponent<Rigidbody2D>().gravityScale = 4;
+        if (!landed)
+            GetComponent<Rigidbody2D>().gravityScale = 4;
     }
 
     //check when load same
@@ -87,6 +89,7 @@ public class ItemDropPVP : Photon.MonoBehaviour, IPunObservable
     {
         if (other.gameObject.tag == "Platform")
         {
+            landed = true;
             GetComponent<Rigidbody2D>().gravityScale = 0;
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             transform.position = new Vector3(transform.position.x, -1.5f, 0);

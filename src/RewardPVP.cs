@@ -52,6 +52,7 @@ public class RewardPVP : MonoBehaviour {
         if (w.error != null)
         {
             Debug.Log(w.error);
+            Notifice(2);
         }
         else
         {

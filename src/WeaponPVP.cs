@@ -22,6 +22,6 @@ public class WeaponPVP : MonoBehaviour {
 		}
 
 		if (!keepLoaderInMemory)
-			loaderWeapon = null;
+			loaderWeapon = new SpriteAttachmentLoader[5];
 	}
 }

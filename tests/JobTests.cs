@@ -75,6 +75,9 @@ public class JobTests : ScreenTest {
 		Assert.Equal("weapon7", copy.spriteLight.spriteName);
 		Assert.Equal("Brutality", copy.nameItemDrop.text);
 		Assert.Equal(GameManager.colorLight[3], copy.nameItemDrop.color);
+		Screens.Touch(copy, new GameObject("Platform") { tag = "Platform" });
+		copy.OnPhotonSerializeView(new PhotonStream(false, new object[] { 0, 3, 6 }), null);
+		Assert.Equal(0, copy.GetComponent<Rigidbody2D>().gravityScale);
 	}
 
 	[Fact]
@@ -143,7 +146,9 @@ public class JobTests : ScreenTest {
 	[Fact]
 	public void Weapon_PutsEachSpriteOnItsSlot() {
 		WeaponPVP weapon = Screens.Weapon(null);
+		weapon.keepLoaderInMemory = false;
 		weapon.gameObject.SendMessage("ChangeWeapon");
+		weapon.ChangeWeapon();
 		Assert.Equal("SpriteWeapon1", weapon.GetComponent<SkeletonRenderer>().skeleton.FindSlot("weapon_back").Attachment.Name);
 	}
 

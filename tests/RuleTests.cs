@@ -79,12 +79,14 @@ public class RuleTests : ScreenTest {
 	}
 
 	[Fact]
-	public void Jewels_OverASlotOfAnotherTypeOrWithNoItemNothingHappens() {
+	public void Jewels_OverASlotOfAnotherTypeOrWithNoItemOrReleasedOffItNothingHappens() {
 		GameManager.idItem = 0;
 		Screens.Jewels(1, 1, 0, 1);
 		Screens.Drop(0, 0, 2);
 		GameManager.idItem = -1;
 		Screens.Drop(1, 0, 2);
+		GameManager.idItem = 0;
+		Screens.Drop(1, 9, 9);
 		Assert.Equal(2, GameManager.ListJewels.Count);
 		Assert.Equal(0, Find("Craft0").transform.childCount);
 		Assert.True(Find("Craft0").GetComponent<Collider2D>().enabled);

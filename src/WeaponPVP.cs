@@ -22,6 +22,6 @@ public class WeaponPVP : MonoBehaviour {
 		}
 
 		if (!keepLoaderInMemory)
-			loaderWeapon = new SpriteAttachmentLoader[5];
+			System.Array.Clear(loaderWeapon, 0, loaderWeapon.Length);
 	}
 }

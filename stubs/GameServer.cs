@@ -1,4 +1,4 @@
-// Stand-in for the game's PHP server(PvPBattle.php): a small HTTP server on this machine, state in memory.
+// Stand-in for the game's PHP server (PvPBattle.php): a small HTTP server on this machine, state in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;

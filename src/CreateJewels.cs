@@ -58,7 +58,7 @@ public class CreateJewels : MonoBehaviour {
                     }
 
 
-		}else if(pos != null && pos.gameObject.tag == "BoxJoin"){
+		}else if(pos != null && pos.tag == "BoxJoin"){
 			if(pos.transform.childCount > 0){
 				Destroy(pos.transform.GetChild(0).gameObject);
 			}

@@ -26,7 +26,7 @@ public class LosePVP : MonoBehaviour {
 
         AudioController.Instance.SoundLose();
         skeletonAnimLose = GetComponentInChildren<SkeletonAnimation>();
-        skeletonAnimLose.state.Complete += new Spine.AnimationState.CompleteDelegate(AnimationComplete);
+        skeletonAnimLose.state.Complete += AnimationComplete;
         skeletonAnimLose.state.SetAnimation(0, "action_pvp", false);
     }
 
@@ -105,10 +105,10 @@ public class LosePVP : MonoBehaviour {
         textMeshLevelPlayer.text = "Lv " + GameManager.lvPlayer.ToString();
         textMeshLevelPlayer.Commit();
         //set rank
-        textMeshRankPlayer.text = (GameManager.MyRanking).ToString();
+        textMeshRankPlayer.text = GameManager.MyRanking.ToString();
         textMeshRankPlayer.Commit();
         //set rankEnemy
-        textMeshRankEnemy.text = (DataController.EnemyPVP[0].Rank).ToString();
+        textMeshRankEnemy.text = DataController.EnemyPVP[0].Rank.ToString();
         textMeshRankEnemy.Commit();
         //set Name
         textMeshnameEnemy.text = DataController.EnemyPVP[0].Usename;

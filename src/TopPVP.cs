@@ -70,8 +70,7 @@ public class TopPVP : MonoBehaviour {
 			country = values[5];
         }
 
-		InfoPVPEnemy info = new InfoPVPEnemy(userID,usename,power,rank,level,country);
-		return info;
+		return new InfoPVPEnemy(userID,usename,power,rank,level,country);
 	}
 
 
@@ -80,7 +79,7 @@ public class TopPVP : MonoBehaviour {
 			textMeshPower[i].text = listCompetitors[i].Power.ToString();
 			textMeshPower[i].Commit();
 
-			textMeshnameTop[i].text = ((object)listCompetitors[i].Usename).ToString();
+			textMeshnameTop[i].text = listCompetitors[i].Usename;
 			Flag[i].GetComponent<FlagsController>().GetFlag(listCompetitors[i].Country,"Layer2",10,new Vector3(0.5f,0.5f,0.5f));
 		}
 

@@ -23,7 +23,7 @@ public class UIPVP : MonoBehaviour {
 	void Awake(){
 		GameManager.isMSGamePlay = true;
 		AdsVideoController.LoadAdVideoRewardFull ();		
-        randomMusic = UnityEngine.Random.Range(0, 2);
+        randomMusic = Random.Range(0, 2);
         BGMusic_GamePlay.clip = AudioClipClip[randomMusic];
         if (GameManager.key_sound == 0)
         {
@@ -58,7 +58,7 @@ public class UIPVP : MonoBehaviour {
 	}
 	void  InstaceBackground(){
        //create background
-        int IdBg = UnityEngine.Random.Range(0,6);
+        int IdBg = Random.Range(0,6);
 		GameObject BG = (GameObject)GameObject.Instantiate(Resources.Load(nambg[IdBg]),posInstanceBG.position,Quaternion.identity);
         BG.transform.parent = posInstanceBG;
         BG.transform.localPosition = Vector3.zero; 

@@ -107,7 +107,7 @@ public class WinPVP : MonoBehaviour {
     }
 
 	void SetPos(){
-		Tween myTween = RankEnemy.transform.DOLocalMoveY(-0.25f, 0.5f).SetEase(Ease.Linear).OnComplete(returnPos);
+		RankEnemy.transform.DOLocalMoveY(-0.25f, 0.5f).SetEase(Ease.Linear).OnComplete(returnPos);
         RankPlayer.transform.DOLocalMoveY(0.15f, 0.5f).SetEase(Ease.Linear);
 
         RankEnemy.transform.DOScale(0.7f, 0.5f).SetEase(Ease.Linear);

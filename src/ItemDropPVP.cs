@@ -113,7 +113,7 @@ public class ItemDropPVP : Photon.MonoBehaviour, IPunObservable
         PhotonNetwork.Destroy(gameObject);
     }
 
-    public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo infor)
+    public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.isWriting)
         {

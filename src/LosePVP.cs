@@ -76,8 +76,8 @@ public class LosePVP : MonoBehaviour {
 
     private void Notifice(int typeNoti)
     {
-        GameObject Loading = Instantiate(Resources.Load("UI/Notifice"), new Vector3(0, 1, -2), Quaternion.identity) as GameObject;
-        Loading.GetComponent<NotificeController>().type = typeNoti;
+        GameObject Noti = Instantiate(Resources.Load("UI/Notifice"), new Vector3(0, 1, -2), Quaternion.identity) as GameObject;
+        Noti.GetComponent<NotificeController>().type = typeNoti;
     }
 
     private void SetPos()

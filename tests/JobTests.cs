@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, as the example runs it.
+// One test for what each screen does, as the example runs it.
 public class JobTests : ScreenTest {
 	[Fact]
 	public void Coin_ShowsTheCoinsDropped() {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the screens rest on.
 public class RuleTests : ScreenTest {
 	[Theory]
 	[InlineData(1, "u1", "gem2", "1000", 1000, 0)]
